@@ -1,0 +1,14 @@
+using System.Web.Security;
+
+
+namespace MVCLD.Models
+{
+    //used for forms authentication
+    public interface IMembershipService
+    {
+        int MinPasswordLength { get; }
+        bool ValidateUser(string userName, string password);
+        MembershipCreateStatus CreateUser(string userName, string password, string email);
+        bool ChangePassword(string userName, string oldPassword, string newPassword);
+    }
+}
