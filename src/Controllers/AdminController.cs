@@ -45,7 +45,8 @@ namespace MVCLD.Controllers
 
         //
         // POST: /Admin/Edit/5
-        [HttpPost]
+        // The stored article text is HTML, so the form posts markup back.
+        [HttpPost, ValidateInput(false)]
         public ActionResult Edit(Guid id, FormCollection collection)
         {
             Article art = db.GetSingleArticle(id);

@@ -1,0 +1,2 @@
+<%@ Control Language="C#" Inherits="System.Web.Mvc.ViewUserControl" %>
+<%: Html.DropDownList("", new SelectList((IEnumerable<MVCLD.Models.ArticleType>)ViewData["ArticleTypes"], "ArticleTypeID", "ArticleTypeName", Model)) %>
