@@ -139,7 +139,9 @@ namespace MVCLD.Controllers
 
         public ActionResult CategoryEdit(Guid ID)
         {
-            ViewData["CategoryDropDown"] = c.GetSubCategories(db.GetAllMainCategories().ToList());
+            // The pick list relabels the categories it is given, so they must not be the ones shown
+            // in the form.
+            ViewData["CategoryDropDown"] = c.GetSubCategories(new MVCLDServiceModels().GetAllMainCategories().ToList());
             return View(db.GetSingleCategory(ID));
         }
 

@@ -20,8 +20,8 @@ namespace MVCLD.Models
         /// Walks each given category and its descendants depth first, so every child comes right
         /// after its parent. The names are changed on the Category objects themselves, not on
         /// copies. A main category is wrapped in brackets. Each item returned from a recursive call
-        /// gets the current dash prefix, and the prefix then grows by one dash. For example,
-        /// children A and B of a parent come out as "-A" and "--B". An empty input list gives an
+        /// gets one more dash, so there is one dash for each level of depth. For example,
+        /// children A and B of a parent come out as "-A" and "-B". An empty input list gives an
         /// empty result.
         /// </summary>
         public List<Category> GetSubCategories(List<Category> Cats)
@@ -49,12 +49,8 @@ namespace MVCLD.Models
                     {
                         scat.CategoryName = hyphen + scat.CategoryName;
                         returnList.Add(scat);
-                        hyphen += "-";
                     }
                 }
-                // Resets the prefix so that each sibling at this level starts again from a single
-                // dash.
-                hyphen = "-";
             }
             return returnList;
         }
