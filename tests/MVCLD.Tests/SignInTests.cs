@@ -18,8 +18,6 @@ namespace MVCLD.Tests
         [Fact]
         public void LogOnChecksThePasswordThroughMembership()
         {
-            Site.InOwnDomain(() =>
-            {
             string user = Site.NewUser();
             var forms = new RecordingFormsService();
             var controller = new AccountController(forms, new AccountMembershipService());
@@ -31,7 +29,6 @@ namespace MVCLD.Tests
             var signedIn = (RedirectToRouteResult)controller.LogOn(user, "secret1", null);
             Assert.Equal("Admin", signedIn.RouteValues["controller"]);
             Assert.Equal(user, forms.SignedIn);
-            });
         }
     }
 }

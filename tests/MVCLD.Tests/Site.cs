@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Specialized;
 using System.IO;
 using System.Web;
+using System.Web.Mvc;
+using System.Web.Routing;
 using Mono.Data.Sqlite;
 using MVCLD.Models;
 
@@ -16,9 +19,11 @@ namespace MVCLD.Tests
             string dir = Path.Combine(Path.GetTempPath(), "mvcld-tests-" + Guid.NewGuid());
             Directory.CreateDirectory(dir);
             AppDomain.CurrentDomain.SetData("DataDirectory", dir);
-            // While a request is current, Mono reads settings as a web host of the site's folder.
+            // Once System.Web has read its settings, Mono reads all settings as the host of the
+            // site's folder does, from src/Web.config.
             AppDomain.CurrentDomain.SetData(".appPath", Path.Combine(Root, "src") + "/");
             AppDomain.CurrentDomain.SetData(".appVPath", "/");
+            AppDomain.CurrentDomain.SetData(".:!MonoAspNetHostedApp!:.", "yes");
             using (var connection = new SqliteConnection("Data Source=" + Path.Combine(dir, "aspnetdb.sqlite")))
             using (var command = connection.CreateCommand())
             {
@@ -34,29 +39,10 @@ namespace MVCLD.Tests
         }
 
         /// <summary>
-        /// Runs a test that uses Membership in an application domain of its own: once System.Web
-        /// has read its settings there, Mono reads no more settings from the test's config file.
-        /// </summary>
-        public static void InOwnDomain(CrossAppDomainDelegate test)
-        {
-            AppDomain domain = AppDomain.CreateDomain("membership", null, AppDomain.CurrentDomain.SetupInformation);
-            try
-            {
-                domain.DoCallBack(test);
-            }
-            finally
-            {
-                AppDomain.Unload(domain);
-            }
-        }
-
-        /// <summary>
-        /// Runs the call as the signed-in user. Mono reads its settings through the web host while
-        /// a request is current, so the providers are set up first and the request is cleared after.
+        /// Runs the call as the signed-in user.
         /// </summary>
         public static T SignedIn<T>(string userName, Func<T> call)
         {
-            var provider = System.Web.Security.Membership.Provider;
             HttpContext.Current = new HttpContext(new HttpRequest("", "http://localhost/", ""), new HttpResponse(TextWriter.Null));
             HttpContext.Current.User = new System.Security.Principal.GenericPrincipal(new System.Security.Principal.GenericIdentity(userName), new[] { "admin" });
             try
@@ -74,6 +60,29 @@ namespace MVCLD.Tests
             string user = Unique("user").Replace(" ", "");
             System.Web.Security.Membership.CreateUser(user, "secret1", user + "@localhost");
             return user;
+        }
+
+        class PostedContext : HttpContextBase
+        {
+            class PostedRequest : HttpRequestBase
+            {
+                public NameValueCollection Posted;
+                public override NameValueCollection Form { get { return Posted; } }
+            }
+            readonly PostedRequest request = new PostedRequest();
+            public PostedContext(NameValueCollection form) { request.Posted = form; }
+            public override HttpRequestBase Request { get { return request; } }
+        }
+
+        /// <summary>
+        /// Hands the controller a posted form, as the request and the model binder read it.
+        /// </summary>
+        public static T Posting<T>(T controller, string form) where T : Controller
+        {
+            var posted = new FormCollection(HttpUtility.ParseQueryString(form));
+            controller.ControllerContext = new ControllerContext(new PostedContext(posted), new RouteData(), controller);
+            controller.ValueProvider = posted.ToValueProvider();
+            return controller;
         }
 
         public static string Unique(string name)
