@@ -14,7 +14,8 @@ namespace MVCLD.Helpers
         {
             if (string.IsNullOrEmpty(text)) return text;
             text = HttpUtility.HtmlEncode(text);
-            text = Regex.Replace(text, @"\[(b|i|u)\](.*?)\[/\1\]", "<$1>$2</$1>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
+            foreach (string tag in new[] { "b", "i", "u" })
+                text = Regex.Replace(text, @"\[" + tag + @"\](.*?)\[/" + tag + @"\]", "<" + tag + ">$1</" + tag + ">", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             text = Regex.Replace(text, @"\[url\](.*?)\[/url\]", "<a href=\"$1\">$1</a>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             text = Regex.Replace(text, @"\[url=(.*?)\](.*?)\[/url\]", "<a href=\"$1\">$2</a>", RegexOptions.IgnoreCase | RegexOptions.Singleline);
             return text;
