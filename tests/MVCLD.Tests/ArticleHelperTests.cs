@@ -9,6 +9,12 @@ namespace MVCLD.Tests
     {
         readonly ArticleModels models = new ArticleModels();
 
+        public ArticleHelperTests()
+        {
+            // Site decides where settings are read from, before the first System.Web call.
+            System.Runtime.CompilerServices.RuntimeHelpers.RunClassConstructor(typeof(Site).TypeHandle);
+        }
+
         [Fact]
         public void FormatArticleMakesParagraphsAndShowsTypedMarkupAsText()
         {
