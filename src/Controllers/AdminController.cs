@@ -27,6 +27,7 @@ namespace MVCLD.Controllers
             return View(db.GetSingleArticle(id));
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult Delete(Guid id)
         {
             if (db.DeleteSingleArticle(id)) return RedirectToAction("Index");
@@ -131,6 +132,7 @@ namespace MVCLD.Controllers
             return View();
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult CategoryDelete(Guid ID)
         {
             if (db.DeleteSingleCategory(ID)) return RedirectToAction("Categories", "Admin");
@@ -195,6 +197,7 @@ namespace MVCLD.Controllers
             }
         }
 
+        [HttpPost, ValidateAntiForgeryToken]
         public ActionResult DeleteArticleType(Guid id)
         {
             if (db.DeleteSingleArticleType(id)) return RedirectToAction("ArticleTypes");

@@ -69,6 +69,9 @@ namespace MVCLD.Tests
         [Fact]
         public void DeleteRemovesTheArticleAndAMissingOneIsAnError()
         {
+            // Deletes are posted with the anti-forgery token, never reached by a link.
+            foreach (string action in new[] { "Delete", "CategoryDelete", "DeleteArticleType" })
+                Assert.Equal(2, typeof(AdminController).GetMethod(action).GetCustomAttributes(false).Count(a => a is HttpPostAttribute || a is ValidateAntiForgeryTokenAttribute));
             Assert.Equal("Error", ((RedirectToRouteResult)new AdminController().Delete(Guid.NewGuid())).RouteValues["action"]);
             Assert.Equal("Index", ((RedirectToRouteResult)new AdminController().Delete(article.ArticleID)).RouteValues["action"]);
             Assert.Null(new MVCLDServiceModels().GetSingleArticle(article.ArticleID));

@@ -6,15 +6,17 @@
         <p><%: Html.TextBox("searchstring") %> <input type="submit" value="Search" /></p>
     <% } %>
     <p><%: Html.ActionLink("Create category", "CreateCategory") %></p>
+    <% using (Html.BeginForm()) { %><%: Html.AntiForgeryToken() %>
     <table>
     <% foreach (var item in Model) { %>
         <tr>
             <td><%: item.CategoryName %></td>
             <td><%: item.CategorySort %></td>
-            <td><%: Html.ActionLink("Edit", "CategoryEdit", new { id = item.CategoryID }) %> | <%: Html.ActionLink("Delete", "CategoryDelete", new { id = item.CategoryID }) %></td>
+            <td><%: Html.ActionLink("Edit", "CategoryEdit", new { id = item.CategoryID }) %> | <input type="submit" value="Delete" formaction="<%: Url.Action("CategoryDelete", new { id = item.CategoryID }) %>" /></td>
         </tr>
     <% } %>
     </table>
+    <% } %>
     <p>
         <% if (Model.HasPreviousPage) { %><%: Html.ActionLink("Previous", "Categories", new { p = Model.PageIndex - 1 }) %><% } %>
         <% if (Model.HasNextPage) { %><%: Html.ActionLink("Next", "Categories", new { p = Model.PageIndex + 1 }) %><% } %>
