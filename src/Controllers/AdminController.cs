@@ -235,7 +235,14 @@ namespace MVCLD.Controllers
             string newPass = Request.Form["NewPassword"];
 
             MembershipUser currentUser = Membership.GetUser();
-            if (currentUser.ChangePassword(oldPass, newPass)) return RedirectToAction("Index", "UserAdministration");
+            try
+            {
+                if (currentUser.ChangePassword(oldPass, newPass)) return RedirectToAction("Index", "UserAdministration");
+            }
+            catch
+            {
+                // The provider throws where the new password breaks its rules or is missing.
+            }
             return RedirectToAction("Error");
         }
 

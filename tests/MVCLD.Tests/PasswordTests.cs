@@ -9,7 +9,7 @@ namespace MVCLD.Tests
     {
         static RedirectToRouteResult ChangePassword(string user, string oldPassword, string newPassword)
         {
-            var controller = Site.Posting(new AdminController(), "OldPassword=" + oldPassword + "&NewPassword=" + newPassword);
+            var controller = Site.Posting(new AdminController(), "OldPassword=" + oldPassword + (newPassword == null ? "" : "&NewPassword=" + newPassword));
             return (RedirectToRouteResult)Site.SignedIn(user, () => controller.ChangePassword(null));
         }
 
@@ -23,10 +23,11 @@ namespace MVCLD.Tests
         }
 
         [Fact]
-        public void AWrongOldPasswordGoesToErrorAndChangesNothing()
+        public void AWrongOldPasswordOrNoNewOneGoesToErrorAndChangesNothing()
         {
             string user = Site.NewUser();
             Assert.Equal("Error", ChangePassword(user, "wrong1", "secret2").RouteValues["action"]);
+            Assert.Equal("Error", ChangePassword(user, "secret1", null).RouteValues["action"]);
             Assert.True(Membership.ValidateUser(user, "secret1"));
         }
     }
