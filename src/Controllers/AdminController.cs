@@ -34,11 +34,10 @@ namespace MVCLD.Controllers
             else return RedirectToAction("Error");
         }
 
-        CategoryModels c = new CategoryModels();
+        CategoryModels categoryModels = new CategoryModels();
 
         public ActionResult Edit(Guid id)
         {
-            CategoryModels categoryModels = new CategoryModels();
             ViewData["CategoryDropDown"] = categoryModels.GetSubCategories(db.GetAllMainCategories().ToList());
             ViewData["ArticleTypes"] = db.GetAllArticleTypes().ToList();
             return View(db.GetSingleArticle(id));
@@ -60,7 +59,6 @@ namespace MVCLD.Controllers
             }   
             catch
             {
-                CategoryModels categoryModels = new CategoryModels();
                 ViewData["CategoryDropDown"] = categoryModels.GetSubCategories(db.GetAllMainCategories().ToList());
                 ViewData["ArticleTypes"] = db.GetAllArticleTypes().ToList();
                 return View(art);
@@ -115,7 +113,7 @@ namespace MVCLD.Controllers
 
         public ActionResult CreateCategory()
         {
-            ViewData["CategoryDropDown"] = c.GetSubCategories(db.GetAllMainCategories().ToList());
+            ViewData["CategoryDropDown"] = categoryModels.GetSubCategories(db.GetAllMainCategories().ToList());
             return View();
         }
 
@@ -128,7 +126,7 @@ namespace MVCLD.Controllers
 
                 return RedirectToAction("Categories", "Admin");
             }
-            ViewData["CategoryDropDown"] = c.GetSubCategories(db.GetAllMainCategories().ToList());
+            ViewData["CategoryDropDown"] = categoryModels.GetSubCategories(db.GetAllMainCategories().ToList());
             return View();
         }
 
@@ -143,7 +141,7 @@ namespace MVCLD.Controllers
         {
             // The pick list relabels the categories it is given, so they must not be the ones shown
             // in the form.
-            ViewData["CategoryDropDown"] = c.GetSubCategories(new MVCLDServiceModels().GetAllMainCategories().ToList());
+            ViewData["CategoryDropDown"] = categoryModels.GetSubCategories(new MVCLDServiceModels().GetAllMainCategories().ToList());
             return View(db.GetSingleCategory(ID));
         }
 
