@@ -22,13 +22,13 @@ namespace MVCLD.Models
         /// </summary>
         public bool DoesArticleNameExist(string ArticleTitle)
         {
-            Article linkExists = db.GetSingleArticle(ArticleTitle);
+            Article existingArticle = db.GetSingleArticle(ArticleTitle);
 
             // Any exception, including one from reading the title of a null lookup result, counts
             // as "does not exist".
             try
             {
-                if (string.IsNullOrEmpty(linkExists.ArticleTitle))
+                if (string.IsNullOrEmpty(existingArticle.ArticleTitle))
                 {
                     return false;
                 }
