@@ -39,7 +39,7 @@ namespace MVCLD.Models
                 returnList.Add(cat);
                 // Runs one query per category to find its direct children, so a deep or wide tree
                 // costs one round trip per node.
-                subcats = db.GetAllCategories().Where((c => c.ParentCategoryID == cat.CategoryID));
+                subcats = db.GetAllCategories().Where(c => c.ParentCategoryID == cat.CategoryID);
                 // A category with no children adds only itself.
                 if (subcats.Count() > 0)
                 {
